@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using RENSATO.WP8.AdMob;
 
 public class AdvManager : MonoBehaviour
 {
@@ -11,13 +12,13 @@ public class AdvManager : MonoBehaviour
     private static string AD_INTERSTITIAL_UNIT_ID = "ca-app-pub-0000000000000000/1111111111";
 
     private int _countAdvInter = 0;
-    private GoogleMobileAds.Api.BannerView _adv;
-    private GoogleMobileAds.Api.InterstitialAd _advInt;
-    private GoogleMobileAds.Api.AdRequest _advReq;
+    private AdView _adv;
+    private InterstitialAd _advInt;
+    private AdRequest _advReq;
 
     private void Awake()
     {
-        _advReq = new GoogleMobileAds.Api.AdRequest.Builder().Build();
+        _advReq = new AdRequest(false);
         GameManager.OnStatusChange += HandleOnStatusChange;
     }
 
@@ -98,8 +99,8 @@ public class AdvManager : MonoBehaviour
     {
         if (_adv == null)
         {
-            _adv = new GoogleMobileAds.Api.BannerView(AD_BANNER_UNIT_ID, GoogleMobileAds.Api.AdSize.SmartBanner, GoogleMobileAds.Api.AdPosition.Top);
-            _adv.AdLoaded += onAdLoaded;
+            _adv = new AdView(AD_BANNER_UNIT_ID, AdFormats.SmartBanner, VerticalAlignment.Top,
+                OnAdReceived: ad => onAdLoaded(ad, EventArgs.Empty));
             _adv.LoadAd(_advReq);
             // A new banner starts hidden and is shown on the next _LoadBanner call.
             _adv.Hide();
@@ -114,8 +115,8 @@ public class AdvManager : MonoBehaviour
     {
         if (_advInt == null)
         {
-            _advInt = new GoogleMobileAds.Api.InterstitialAd(AD_INTERSTITIAL_UNIT_ID);
-            _advInt.AdClosed += onInterstitialClosed;
+            _advInt = new InterstitialAd(AD_INTERSTITIAL_UNIT_ID,
+                OnDismissingOverlay: ad => onInterstitialClosed(ad, EventArgs.Empty));
             _advInt.LoadAd(_advReq);
         }
         else

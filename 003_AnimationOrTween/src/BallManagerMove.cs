@@ -36,7 +36,7 @@ public class BallManagerMove : MonoBehaviour
         }
         else if (obj == User.UserMode.ALIEN)
         {
-            GetComponent<SpriteRenderer>().sprite = balls[UnityEngine.Random.Range(0, balls.Length)];
+            GetComponent<SpriteRenderer>().sprite = alien;
         }
         else
         {
@@ -56,7 +56,7 @@ public class BallManagerMove : MonoBehaviour
                 }
                 else if (User.Mode == User.UserMode.ALIEN)
                 {
-                    GetComponent<SpriteRenderer>().sprite = balls[UnityEngine.Random.Range(0, balls.Length)];
+                    GetComponent<SpriteRenderer>().sprite = alien;
                 }
                 else
                 {

@@ -470,6 +470,14 @@ public class Utils {
 	     return new string(chars);
 	}
 	
+	/// <summary>
+	/// Writes an object's public fields and properties to the debug log as JSON.
+	/// </summary>
+	public static void logObject(object o)
+	{
+		D.L(LitJson.JsonMapper.ToJson(o), LogType.Log);
+	}
+	
 	public static string FormatString(string str, Dictionary<string,string> words, bool ucfirst = false)
 	{
 		foreach(KeyValuePair<string, string> entry in words)
