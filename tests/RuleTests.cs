@@ -116,6 +116,7 @@ public class RuleTests
 		Shared.Game.server.Start();
 		Assert.NotEmpty(downloaded.EncodeToPNG());
 		Assert.Equal(downloaded.EncodeToPNG(), cached.EncodeToPNG());
+		Directory.Delete(dir, true);
 	}
 
 	[Fact]

@@ -3,37 +3,19 @@ using UnityEngine;
 /// <summary>
 /// As SceneSingleton, but an instance made on first use is kept across scene loads.
 /// </summary>
-public class InstantiatedSingleton<T> : MonoBehaviour where T : MonoBehaviour
+public class InstantiatedSingleton<T> : SceneSingleton<T> where T : MonoBehaviour
 {
-    private static T _instance;
-
-    public static T Instance
+    public static new T Instance
     {
         get
         {
-            if (_instance == null)
+            bool made = !IsInstanced() && FindObjectOfType(typeof(T)) == null;
+            T instance = SceneSingleton<T>.Instance;
+            if (made)
             {
-                _instance = (T) FindObjectOfType(typeof(T));
-                if (_instance == null)
-                {
-                    GameObject singleton = new GameObject("(InstantiatedSingleton) " + typeof(T).ToString());
-                    _instance = singleton.AddComponent<T>();
-                    DontDestroyOnLoad(singleton);
-                }
+                DontDestroyOnLoad(instance.gameObject);
             }
-            return _instance;
+            return instance;
         }
-    }
-
-    protected virtual void Awake()
-    {
-        if (_instance == null)
-        {
-            _instance = gameObject.GetComponent<T>();
-        }
-    }
-
-    virtual protected void OnDestroy () {
-        _instance = null;
     }
 }

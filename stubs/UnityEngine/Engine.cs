@@ -166,7 +166,7 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		static readonly string[] _builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		static readonly string[] _builtin = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(_builtin, layerName); }
 	}
 
