@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		static MonoBehaviour[] _Behaviours()
 		{
-			return GameObject._all.Where(g => g.activeInHierarchy).SelectMany(g => g._components).OfType<MonoBehaviour>().ToArray();
+			return GameObject._Active<MonoBehaviour>();
 		}
 
 		static bool _Live(MonoBehaviour b) { return !b._destroyed && b.enabled && b.gameObject.activeInHierarchy; }
@@ -55,7 +55,7 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			Time.frameCount++;
 			WWW._WaitAll();
-			foreach (var body in GameObject._all.Where(g => g.activeInHierarchy).SelectMany(g => g._components).OfType<Rigidbody2D>().ToArray())
+			foreach (var body in GameObject._Active<Rigidbody2D>())
 				body._Step(deltaTime);
 			foreach (var b in _Behaviours())
 			{

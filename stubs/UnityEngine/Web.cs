@@ -16,7 +16,7 @@ namespace UnityEngine
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		static readonly List<WWW> _inFlight = new List<WWW>();
@@ -70,8 +70,6 @@ namespace UnityEngine
 			lock (_inFlight) tasks = _inFlight.Select(w => w._task).ToArray();
 			Task.WaitAll(tasks, TimeSpan.FromSeconds(15));
 		}
-
-		public void Dispose() { }
 	}
 
 	public class PlayerPrefsException : Exception
