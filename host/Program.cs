@@ -66,17 +66,25 @@ public class Game : IDisposable
 			case "pick":
 				var national = Find<NationalPanel>();
 				if (national == null) return "the team panel is not on screen";
-				national.OnClickNational(national.transform.Find("Scroll/Grid/National_" + arg).gameObject);
+				if (!int.TryParse(arg, out _)) return "pick needs a flag number";
+				var flag = national.transform.Find("Scroll/Grid/National_" + arg);
+				if (flag == null) return "the team panel has no flag " + arg;
+				national.OnClickNational(flag.gameObject);
 				break;
 			case "play":
 				if (Find<NationalPanel>() != null) Find<NationalPanel>().OnPlayBtn();
-				else GameManager.Instance.Play();
+				else if (Find<EndedPanel>() != null) GameManager.Instance.Play();
+				else return "there is no play button on screen";
 				break;
 			case "tap":
 				if (GameObject.Find("TapToStart") == null) return "nothing to tap";
 				GameManager.ChangeStatus(GameManager.GameStates.STARTED);
 				break;
-			case "kick": extra = Kick(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "kick":
+				if (!Number(arg, out float d)) return "kick needs a number";
+				if (GameManager.Status != GameManager.GameStates.STARTED) return "no round is on";
+				extra = Kick(d);
+				break;
 			case "ground": Ball.SendMessage("OnCollisionEnter2D", new Collision2D(GameObject.Find("Ground"))); break;
 			case "audio":
 				if (Find<OptionsPanel>() == null) return "the options are not on screen";
@@ -94,12 +102,20 @@ public class Game : IDisposable
 				if (arg == "off") server.Stop();
 				else server.Start();
 				break;
-			case "wait": Frames(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait":
+				if (!Number(arg, out float seconds)) return "wait needs a number";
+				Frames(seconds);
+				break;
 			case "quit": Application.Quit(); break;
 			default: return "unknown command: " + command.Trim();
 		}
 		if (extra == null) Settle(1.5f);
 		return (extra == null ? "" : extra + "\n") + Describe();
+	}
+
+	static bool Number(string text, out float value)
+	{
+		return float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
 	}
 
 	/// <summary>The ball meets the bridge with its bottom d bridge-heights below the bridge's top.</summary>
@@ -140,7 +156,7 @@ public class Game : IDisposable
 		return UnityEngine.Object.FindObjectsOfType(typeof(UITweener)).Cast<UITweener>().Any(tween => tween.enabled);
 	}
 
-	/// <summary>The status, the current panel, and each active label on it as "path: text".</summary>
+	/// <summary>The status, the current panel, each active label on it as "path: text", and on the Game panel the ball's sprite.</summary>
 	public string Describe()
 	{
 		var panel = TransitionMenu.Instance.getCurrentPanel();
@@ -151,6 +167,7 @@ public class Game : IDisposable
 			for (var t = label.transform.parent; t != panel.transform; t = t.parent) path = t.name + "/" + path;
 			parts.Add(path + ": " + label.text);
 		}
+		if (panel == TransitionMenu.Instance.GamePanel) parts.Add("ball: " + Ball.GetComponent<SpriteRenderer>().sprite.name);
 		return string.Join(" | ", parts);
 	}
 

@@ -22,6 +22,9 @@ public class GameTests
 	{
 		Assert.Equal("[MENU] Splash", Shared.AtStart);
 		Assert.Equal("unknown command: dance", Shared.Run("dance"));
+		Shared.ToMenu();
+		Shared.Run("team");
+		Assert.Equal("the team panel has no flag 99", Shared.Run("pick 99"));
 	}
 
 	[Fact]
@@ -41,8 +44,9 @@ public class GameTests
 	{
 		Shared.ToMenu();
 		PPCache.SetInt("record", 2);
+		Shared.Run("team");
 		Shared.Run("play");
-		Assert.Contains("TapToStart: Tap to start", Shared.Run("tap") + Shared.Run("menu") + Shared.Run("play"));
+		Assert.Contains("TapToStart: Tap to start", Shared.Run("tap") + Shared.Run("menu") + Shared.Run("team") + Shared.Run("play"));
 		Shared.Run("tap");
 		Shared.Run("kick 0.2");
 		Shared.Run("kick 0.5");
@@ -113,6 +117,7 @@ public class GameTests
 		Shared.ToMenu();
 		string log = Shared.Log(() =>
 		{
+			Shared.Run("team");
 			Shared.Run("play");
 			Shared.Run("tap");
 			Shared.Run("kick 0.2");
@@ -166,6 +171,7 @@ public class GameTests
 		User.ToSend = 0;
 		User.RecordToSend = 0;
 		Shared.Run("server off");
+		Shared.Run("team");
 		Round(2);
 		Round(1);
 		Assert.Equal(3, User.ToSend);

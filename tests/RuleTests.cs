@@ -193,6 +193,7 @@ public class RuleTests
 		FB.Instance.ShowAppRequestsDialog("join me", r => request = r);
 		Assert.Equal("join me", request["message"]);
 		FB.Instance.Logout();
+		Assert.NotEqual(me.id, User.GetFBId());
 		posted = null;
 		FB.Instance.postScore(1, ok => posted = ok);
 		Assert.Null(posted);

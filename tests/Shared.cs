@@ -49,6 +49,7 @@ static class Shared
 	public static void StartRound()
 	{
 		ToMenu();
+		Run("team");
 		Run("play");
 		Run("tap");
 	}

@@ -204,6 +204,7 @@ public class User {
     }
 
 	public static void deleteFBData() {
+		PPCache.DeleteKey("fbId");
     }
 
     public static bool isFacebookLogged() {
