@@ -31,12 +31,16 @@ public class GameTests
 	public void ThePickedTeamIsStored()
 	{
 		Shared.ToMenu();
-		Shared.Run("team");
+		Assert.DoesNotContain("changeTeam", Shared.Log(() => Shared.Run("team")));
 		string log = Shared.Log(() => Shared.Run("pick 5"));
 		Shared.ReloadPrefs();
 		Assert.Equal(5, PlayerPrefs.GetInt("team"));
 		Assert.Equal(User.Teams.BRAZIL, User.Team);
 		Assert.Contains("logEvent(changeTeam, {team=BRAZIL})", log);
+		Shared.Run("menu");
+		PPCache.DeleteKey("team");
+		Shared.Run("team");
+		Assert.Equal(User.Teams.ALGERIA, User.Team);
 	}
 
 	[Fact]
@@ -146,6 +150,8 @@ public class GameTests
 		string description = log.Split('\n').First(line => line.StartsWith("description => "));
 		Assert.True(description.Contains(" 2 ") || description.Contains("Italy"), description);
 		Assert.DoesNotContain("{", description);
+		PPCache.DeleteKey("team");
+		Assert.Equal("", User.NationName);
 	}
 
 	static int ServerTotal(User.Teams team)

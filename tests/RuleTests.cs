@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -140,6 +141,11 @@ public class RuleTests
 		GameManager.ChangeStatus(GameManager.GameStates.OPTIONS);
 		Shared.Game.Settle(0.5f);
 		Assert.Same(menu.PanelNational, menu.getCurrentPanel());
+		TransitionMenu.setScene(1, TransitionMenu.align.bottom);
+		Shared.Game.Settle(0.5f);
+		Assert.Same(menu.PanelOption, menu.getCurrentPanel());
+		Assert.True(menu.PanelOption.gameObject.activeSelf);
+		Assert.False(menu.PanelNational.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -174,6 +180,11 @@ public class RuleTests
 	public void FacebookCallsReachTheirCallbacks()
 	{
 		FB.Instance.Logout();
+		P31Error declined = null;
+		FacebookAndroid.declineLogin = true;
+		try { FB.Instance.Reauthorize(e => declined = e); }
+		finally { FacebookAndroid.declineLogin = false; }
+		Assert.NotNull(declined);
 		FacebookMeResult me = null;
 		FB.Instance.LoginAndRegisterMe(r => me = r, e => throw e, error => throw new Exception(error));
 		Assert.True(User.isFacebookLogged());
@@ -236,5 +247,37 @@ public class RuleTests
 		Engine.Step();
 		Assert.Equal(new Rect(1f / 3f, 0.15f, 0.5f, 0.6f), camera.rect);
 		UnityEngine.Object.Destroy(root);
+	}
+
+	class Single : PrefabSingleton<Single> { }
+
+	[Fact]
+	public void ASecondSingletonLeavesTheFirstInPlace()
+	{
+		var first = new GameObject("First").AddComponent<Single>();
+		new GameObject("Second").AddComponent<Single>();
+		Assert.Null(GameObject.Find("Second"));
+		Assert.Same(first, Single.Instance);
+		UnityEngine.Object.Destroy(first.gameObject);
+	}
+
+	static IEnumerable<object> Listeners(Type type, string name)
+	{
+		var handlers = (Delegate)type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		return handlers.GetInvocationList().Select(d => d.Target);
+	}
+
+	[Fact]
+	public void ADestroyedMenuOrGamePanelStopsListening()
+	{
+		Shared.ToMenu();
+		var menu = UnityEngine.Object.Instantiate(UnityEngine.Object.FindObjectOfType(typeof(FixedMenu))) as FixedMenu;
+		var game = (GameObject)UnityEngine.Object.Instantiate(TransitionMenu.Instance.GamePanel.gameObject);
+		game.SetActive(true);
+		Engine.Step();
+		UnityEngine.Object.Destroy(menu.gameObject);
+		UnityEngine.Object.Destroy(game);
+		var listeners = Listeners(typeof(GameManager), "OnStatusChange").Concat(Listeners(typeof(BallManagerMove), "OnBallKicked"));
+		Assert.DoesNotContain(listeners, t => t is UnityEngine.Object o && o == null);
 	}
 }

@@ -22,6 +22,11 @@ public class AdvManager : MonoBehaviour
         GameManager.OnStatusChange += HandleOnStatusChange;
     }
 
+    private void OnDestroy()
+    {
+        GameManager.OnStatusChange -= HandleOnStatusChange;
+    }
+
     private void Start()
     {
         _InitAdv();

@@ -9,6 +9,10 @@ public class BackButtonGui : MonoBehaviour {
 		GameManager.OnStatusChange+=HandleOnStatusChange;
 		_Activate();
 	}
+
+	void OnDestroy(){
+		GameManager.OnStatusChange-=HandleOnStatusChange;
+	}
 	
 	/// <summary>
 	/// Hidden in MENU and shown in every other state.

@@ -28,6 +28,12 @@ public class BallManagerMove : MonoBehaviour
         _origPos = transform.localPosition;
     }
 
+    private void OnDestroy()
+    {
+        GameManager.OnStatusChange -= HandleOnStatusChange;
+        User.OnModeChange -= HandleOnModeChange;
+    }
+
     private void HandleOnModeChange(User.UserMode obj)
     {
         if (obj == User.UserMode.ZOMBIE)

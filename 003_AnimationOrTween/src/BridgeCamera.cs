@@ -13,6 +13,11 @@ public class BridgeCamera : MonoBehaviour
         GameManager.OnStatusChange += HandleOnStatusChange;
     }
 
+    private void OnDestroy()
+    {
+        GameManager.OnStatusChange -= HandleOnStatusChange;
+    }
+
     private void HandleOnStatusChange(GameManager.GameStates state, GameManager.GameStates from)
     {
     }

@@ -42,6 +42,7 @@ public class FB {
 		loginCompleted = onComplete;
 
 		FacebookManager.sessionOpenedEvent += loginCallback;
+		FacebookManager.loginFailedEvent += loginFailedCallback;
 		// SUPPRESS_SSO makes login go through the web dialog instead of the installed Facebook
 		// app.
 		FacebookAndroid.setSessionLoginBehavior( FacebookSessionLoginBehavior.SUPPRESS_SSO );
@@ -56,8 +57,16 @@ public class FB {
         // Each Login call adds a fresh subscription, and this keeps a later session-opened event
         // from firing an old callback.
         FacebookManager.sessionOpenedEvent -= loginCallback;
+        FacebookManager.loginFailedEvent -= loginFailedCallback;
 
         loginCompleted?.Invoke(FacebookAndroid.getAccessToken(), null);
+    }
+
+    private void loginFailedCallback(P31Error error) {
+        FacebookManager.sessionOpenedEvent -= loginCallback;
+        FacebookManager.loginFailedEvent -= loginFailedCallback;
+
+        loginCompleted?.Invoke(null, new Exception(error.message));
     }
 
     public void Logout() {
@@ -78,10 +87,14 @@ public class FB {
 
         if (!User.isFacebookLogged()) {
             // If the player is not logged in, login runs first and then Reauthorize is called
-            // again. The guard is cleared before that call, otherwise the check above would return
-            // at once and the publish request would never be sent.
+            // again; a failed login ends the request with its error. The guard is cleared either
+            // way, otherwise the check above would return at once from then on.
             Login(delegate (string str, Exception error) {
                 reauthorizing = false;
+                if (error != null) {
+                    onComplete?.Invoke(new P31Error { message = error.Message });
+                    return;
+                }
                 Reauthorize(onComplete);
             });
             return;

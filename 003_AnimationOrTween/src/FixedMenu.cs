@@ -18,6 +18,10 @@ public class FixedMenu : FinderBaseClass {
 		
 		GameManager.OnStatusChange+=HandleOnStatusChange;
 	}
+
+	void OnDestroy(){
+		GameManager.OnStatusChange-=HandleOnStatusChange;
+	}
 	
 	/// <summary>
 	/// Activates first so the banners can be toggled. Any state not listed hides the whole menu

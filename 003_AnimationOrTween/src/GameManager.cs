@@ -25,6 +25,11 @@ public class GameManager : SceneSingleton<GameManager> {
 		OnStatusChange += _HandleOnStatusChange;
 	}
 
+	protected override void OnDestroy(){
+		base.OnDestroy();
+		OnStatusChange -= _HandleOnStatusChange;
+	}
+
 	/// <summary>
 	/// Runs after every Awake of the scene, so that each listener hears the first move to MENU.
 	/// </summary>

@@ -21,6 +21,9 @@ public class LeaderboardPanel : FinderBaseClass {
 		if(SceneSingleton<TransitionMenu>.Instance.getCurrentPanel() == SceneSingleton<TransitionMenu>.Instance.PanelLeaderboard)
 		{
 			Server.GetLeaderboard(delegate(List<MLeaderBoardWCJ> leads) {
+				// The player may have left before the reply; OnDisable has then emptied the grid.
+				if(!gameObject.activeInHierarchy)
+					return;
 				_CreateLeaderbord(leads);
 				_wait.SetActive(false);
 			});

@@ -30,11 +30,14 @@ public class NationalPanel : FinderBaseClass {
 		// The callback fires after every panel transition, so only react when this panel is the
 		// one that arrived.
 		if(SceneSingleton<TransitionMenu>.Instance.getCurrentPanel()==SceneSingleton<TransitionMenu>.Instance.PanelNational){
-			_initializing = false;
+			// A player without a team takes the centred flag, as a round needs a team; for any other
+			// player this centring is no pick.
+			_initializing = User.Team!=User.Teams.NONE;
 
 			// NONE maps to item 0, so a player without a team sees the first flag centred.
 			int nation = User.Team==User.Teams.NONE? 0 : (int)User.Team;
 			_grid.GetComponent<UICenterOnChild>().CenterOn(_grid.transform.Find("National_"+nation));
+			_initializing = false;
 		}
 	}
 
@@ -61,7 +64,7 @@ public class NationalPanel : FinderBaseClass {
 	}
 	
 	void Start () {
-		_grid.GetComponent<UICenterOnChild>().CenterOn(_grid.transform.Find("National_"+(int)User.Team));
+		_grid.GetComponent<UICenterOnChild>().CenterOn(_grid.transform.Find("National_"+(User.Team==User.Teams.NONE? 0 : (int)User.Team)));
 	}
 
 	void Update () {

@@ -25,8 +25,8 @@ public class PrefabSingleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            // Once any instance is destroyed this flag stays set, so Instance returns null for the
-            // rest of the session.
+            // Once the shared instance is destroyed this flag stays set, so Instance returns null for
+            // the rest of the session.
             if (applicationIsQuitting) {
                 Debug.LogWarning("[Singleton] Instance '"+ typeof(T) +
                     "' already destroyed on application quit." +
@@ -90,8 +90,11 @@ public class PrefabSingleton<T> : MonoBehaviour where T : MonoBehaviour
     }
     
     virtual protected void OnDestroy () {
-        applicationIsQuitting = true;
-        _instance = null;
+        // A destroyed duplicate leaves the shared instance in place.
+        if (_instance == this) {
+            applicationIsQuitting = true;
+            _instance = null;
+        }
     }
 
     private static bool applicationIsQuitting = false;

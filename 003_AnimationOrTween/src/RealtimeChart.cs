@@ -44,6 +44,11 @@ public class RealtimeChart : FinderBaseClass {
 
 	}
 
+	void OnDestroy(){
+		BallManagerMove.OnBallKicked -= RefreshRealtimeLeaderboard;
+		GameManager.OnStatusChange -= OnStatusChange;
+	}
+
 	private void OnStatusChange(GameManager.GameStates state, GameManager.GameStates prevstate){
 		
 		if(state ==  GameManager.GameStates.ENDING )

@@ -33,6 +33,10 @@ public class StartPanel : FinderBaseClass {
 		GameManager.OnStatusChange += HandleOnStatusChange;
 	}
 
+	void OnDestroy(){
+		GameManager.OnStatusChange -= HandleOnStatusChange;
+	}
+
 	void OnEnable () {
 		_record.text = User.Record.ToString();
 		_flag.spriteName = ((int)User.Team)+"_flag";

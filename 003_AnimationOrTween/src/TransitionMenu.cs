@@ -87,7 +87,8 @@ public class TransitionMenu : SceneSingleton<TransitionMenu> {
 		futureScene = order;
 		futureAlignment = alignment;
 		if (SceneSingleton<TransitionMenu>.IsInstanced()){
-			SceneSingleton<TransitionMenu>.Instance.refresh(true);
+			SceneSingleton<TransitionMenu>.Instance.actualizePanel(true);
+			SceneSingleton<TransitionMenu>.Instance.StartCoroutine(SceneSingleton<TransitionMenu>.Instance.refresh(true));
 		} else {
 			nextFromFuture = true;
 		}
@@ -133,6 +134,11 @@ public class TransitionMenu : SceneSingleton<TransitionMenu> {
 		// must exist.
 		nextScene = 1; nextAlignment = align.center;
 		actualizePanel(nextFromFuture);
+	}
+
+	protected override void OnDestroy(){
+		base.OnDestroy();
+		GameManager.OnStatusChange -= HandleOnStatusChange;
 	}
 
 	

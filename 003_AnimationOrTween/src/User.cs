@@ -166,7 +166,7 @@ public class User {
 	}
 
 	public static string NationName{
-		get{ return NationsNames[(int)Team]; }
+		get{ return Team == Teams.NONE ? string.Empty : NationsNames[(int)Team]; }
 	}
 	
 	public static bool CheckRecord(int bump = -1) {
@@ -236,7 +236,10 @@ public class User {
 		set{ PPCache.SetString("_anR", Utils.hexEncrypt(value, 518)); }
 	}
 	public static void _Init() {
+		// Removing before adding keeps one copy when a new scene's GameManager calls this again.
+		GameManager.OnStatusChange -= _HandleOnStatusChange;
 		GameManager.OnStatusChange += _HandleOnStatusChange;
+		BallManagerMove.OnBallKicked -= _HandleOnBallKicked;
 		BallManagerMove.OnBallKicked += _HandleOnBallKicked;
 	}
 	

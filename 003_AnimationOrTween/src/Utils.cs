@@ -174,12 +174,14 @@ public class Utils {
 		else
 		{
 			D.L("Download complete!",LogType.Log);
+			// Each read of www.texture makes a new texture, so the one handed on is also the one saved.
+			Texture2D tex = www.texture;
 			if (completionHandler != null)
-				completionHandler(www.texture);
+				completionHandler(tex);
 			// The handler runs before the file is written.
 			if(filename != "")
 			{
-				WriteAllBytes(filename,www.texture.EncodeToPNG());
+				WriteAllBytes(filename,tex.EncodeToPNG());
 			}
 		}
 	}
@@ -260,7 +262,7 @@ public class Utils {
 		int roundedValue = (int)c;
 		// Whole values print without decimals: 1234 gives "1,234" and 1234.5 gives "1,234.50" in
 		// an en-US culture.
-		if( decimalLength > 0 || c - roundedValue > 0)
+		if( decimalLength > 0 || c - roundedValue != 0)
 		{
 			return string.Format(cultureInfo, "{0:N}", c);	
 		} 

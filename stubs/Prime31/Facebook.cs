@@ -14,6 +14,9 @@ public static class FacebookAndroid
 	internal static List<string> _permissions = new List<string>();
 	static int _posts;
 
+	/// <summary>Set by a test: the person turns each login down.</summary>
+	public static bool declineLogin;
+
 	public static void init(bool printDebug = true) { }
 
 	public static void setSessionLoginBehavior(FacebookSessionLoginBehavior behavior) { }
@@ -21,6 +24,11 @@ public static class FacebookAndroid
 	public static void loginWithReadPermissions(string[] permissions)
 	{
 		Debug.Log("[facebook] login asking " + string.Join(", ", permissions));
+		if (declineLogin)
+		{
+			FacebookManager._LoginFailed(new P31Error { code = 4201, message = "login declined", domain = "facebook" });
+			return;
+		}
 		_token = Guid.NewGuid().ToString("N");
 		_permissions = permissions.ToList();
 		FacebookManager._SessionOpened();
@@ -91,6 +99,7 @@ namespace Prime31
 	public static class FacebookManager
 	{
 		public static event Action sessionOpenedEvent;
+		public static event Action<P31Error> loginFailedEvent;
 		public static event Action reauthorizationSucceededEvent;
 		public static event Action<P31Error> reauthorizationFailedEvent;
 		public static event Action<string> dialogCompletedWithUrlEvent;
@@ -99,6 +108,7 @@ namespace Prime31
 		public static event Action<P31Error> shareDialogFailedEvent;
 
 		internal static void _SessionOpened() { sessionOpenedEvent?.Invoke(); }
+		internal static void _LoginFailed(P31Error e) { loginFailedEvent?.Invoke(e); }
 		internal static void _Reauthorized() { reauthorizationSucceededEvent?.Invoke(); }
 		internal static void _DialogCompleted(string url) { dialogCompletedWithUrlEvent?.Invoke(url); }
 		internal static void _DialogFailed(P31Error e) { dialogFailedEvent?.Invoke(e); }
