@@ -271,6 +271,7 @@ public class RuleTests
 	public void ADestroyedMenuOrGamePanelStopsListening()
 	{
 		Shared.ToMenu();
+		User.Bump = 0;
 		var menu = UnityEngine.Object.Instantiate(UnityEngine.Object.FindObjectOfType(typeof(FixedMenu))) as FixedMenu;
 		var game = (GameObject)UnityEngine.Object.Instantiate(TransitionMenu.Instance.GamePanel.gameObject);
 		game.SetActive(true);
