@@ -60,7 +60,7 @@ public class AdvManager : MonoBehaviour
 
                 // The check runs before the increment, so the interstitial is queued on the 1st,
                 // 6th, 11th... STARTING.
-                if (_countAdvInter % 5 == 0)
+                if (_countAdvInter % respawnStep == 0)
                 {
                     Utils.CallDelayCoroutine(() => {
                         // After the 0.7s delay the show only happens if the game is still STARTING

@@ -34,13 +34,13 @@ public class BallManagerMove : MonoBehaviour
         User.OnModeChange -= HandleOnModeChange;
     }
 
-    private void HandleOnModeChange(User.UserMode obj)
+    private void HandleOnModeChange(User.UserMode mode)
     {
-        if (obj == User.UserMode.ZOMBIE)
+        if (mode == User.UserMode.ZOMBIE)
         {
             GetComponent<SpriteRenderer>().sprite = zombie;
         }
-        else if (obj == User.UserMode.ALIEN)
+        else if (mode == User.UserMode.ALIEN)
         {
             GetComponent<SpriteRenderer>().sprite = alien;
         }
@@ -192,10 +192,10 @@ public class BallManagerMove : MonoBehaviour
 
                 // Top edge of the bridge box in parent space: local y plus the scaled center and
                 // half height.
-                float bridgeHeigth = bridge.gameObject.transform.localPosition.y + (bridge.center.y + bridge.size.y / 2f) * bridge.gameObject.transform.localScale.y;
+                float bridgeTop = bridge.gameObject.transform.localPosition.y + (bridge.center.y + bridge.size.y / 2f) * bridge.gameObject.transform.localScale.y;
                 // Bottom edge of the ball: center minus radius, scaled.
-                float ballCenter = transform.localPosition.y + (ball.center.y - ball.radius) * transform.localScale.y;
-                float bridgeDist = Mathf.Abs(ballCenter - bridgeHeigth);
+                float ballBottom = transform.localPosition.y + (ball.center.y - ball.radius) * transform.localScale.y;
+                float bridgeDist = Mathf.Abs(ballBottom - bridgeTop);
 
                 _BallKicked(bridgeDist, bridge.size.y * bridge.gameObject.transform.localScale.y);
             }

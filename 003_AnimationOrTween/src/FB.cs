@@ -182,11 +182,11 @@ public class FB {
 	#region App Requests
     public void ShowAppRequestsDialog(string message, Action<Dictionary<string, string>> onComplete) {
 		//https://developers.facebook.com/docs/games/requests/v2.3
-        Dictionary<string, string> paramss = new Dictionary<string, string>();
+        Dictionary<string, string> parameters = new Dictionary<string, string>();
         // The request dialog is sent with this app's id and the caller's message.
-        paramss.Add("app_id", applicationId);
-        paramss.Add("message", message);
-        ShowDialog("apprequests", paramss, onComplete);
+        parameters.Add("app_id", applicationId);
+        parameters.Add("message", message);
+        ShowDialog("apprequests", parameters, onComplete);
     }
 
     #endregion

@@ -8,7 +8,7 @@ public class LeaderboardPanel : FinderBaseClass {
 	
 	void Awake(){
 		_grid = getGO("Scroll/Grid").GetComponent<UIGrid>();
-		_wait = getGO("Wait").gameObject;
+		_wait = getGO("Wait");
 
 		// If no TransitionMenu exists in the scene, SceneSingleton creates an empty one.
 		SceneSingleton<TransitionMenu>.Instance.animationFinishedCallback += HandleanimationFinishedCallback;
@@ -55,7 +55,7 @@ public class LeaderboardPanel : FinderBaseClass {
 	{
 		for (var i = 0; i < leads.Count; i++) {
 			GameObject aux = Instantiate(Resources.Load<GameObject>("Prefabs/RankItemList")) as GameObject;
-			aux.name = aux.name + "" + i;
+			aux.name = aux.name + i;
 			aux.transform.parent = _grid.transform;
 			aux.transform.localScale = Vector3.one;
 			aux.transform.localPosition = Vector3.zero;

@@ -51,11 +51,11 @@ public class NationalPanel : FinderBaseClass {
 			GameObject go = (GameObject)Instantiate(_template);
 			go.transform.parent = _grid.transform;
 			go.transform.localScale = Vector3.one;
-			go.gameObject.name = "National_"+i;
+			go.name = "National_"+i;
 			go.GetComponentInChildren<UISprite>().spriteName = i+"_flag";
 			go.GetComponentInChildren<UILabel>().text = User.NationsNames[i];
 
-			go.gameObject.SetActive(true);
+			go.SetActive(true);
 		}
 		
 		// Lays out the newly added children; without it all items sit at the grid origin.

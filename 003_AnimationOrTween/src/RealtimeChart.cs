@@ -165,14 +165,13 @@ public class RealtimeChart : FinderBaseClass {
 			Transform item = transform.Find ("rank"+iteratorTransform);
 			if(item == null){
 				GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/MiniRankItemList"));
-				go.name += string.Empty + i2;
+				go.name += i2;
 				go.transform.parent = transform;
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = yArray[iteratorTransform];
 				go.name = "rank"+iteratorTransform;
 				// Rank is the 1-based position; odd ranks get the alternate style flag.
-				RankItem nm = go.GetComponent<RankItem>().Init (leads[i2], (i2+1).ToString(), !((i2+1)%2 == 0));
-				nm._Configure();
+				go.GetComponent<RankItem>().Init (leads[i2], (i2+1).ToString(), !((i2+1)%2 == 0))._Configure();
 			}else{
 				item.localPosition = yArray[iteratorTransform];
 				item.GetComponent<RankItem>().Init (leads[i2], (i2+1).ToString(), !((i2+1)%2 == 0))._Configure();

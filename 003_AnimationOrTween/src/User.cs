@@ -111,11 +111,11 @@ public class User {
 											"Uruguay", 
 											"USA"};
 	
-	private static string _aXyx = string.Empty;
+	private static string _encryptedBump = string.Empty;
 	public static int Bump{
-		get{ return int.Parse(Utils.hexDecrypt(_aXyx, 963)); }
+		get{ return int.Parse(Utils.hexDecrypt(_encryptedBump, 963)); }
 		set{ 
-			_aXyx = Utils.hexEncrypt(value, 963);
+			_encryptedBump = Utils.hexEncrypt(value, 963);
 			Score = value;
 		}
 	}
@@ -218,8 +218,7 @@ public class User {
 
     public static string GetFBId()
     {
-		string st = PPCache.GetString("fbId", "fakeFBId");
-		return st;
+		return PPCache.GetString("fbId", "fakeFBId");
     }
 	
 	public static int ToSend{
@@ -271,7 +270,7 @@ public class User {
 	private static void _HandleOnBallKicked(){
 		Bump ++;
 
-		int rec = Record != 00 ? Record : 10;
+		int rec = Record != 0 ? Record : 10;
 		float perRecord = rec / 6f;
 		if(Bump <= perRecord){ _SetAchievement(Achievement.INADEQUATE); }
 		if(Bump > perRecord && Bump <= perRecord*2){ _SetAchievement(Achievement.MEDIOCRE); }

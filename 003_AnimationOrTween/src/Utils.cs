@@ -63,8 +63,7 @@ public class Utils {
 	{
 	 	// Needs setCultureInfo first, otherwise cultureInfo is null and this throws. Weeks start
 	 	// Monday, and week 1 is the first with at least four days.
-	 	int weekNumber = cultureInfo.Calendar.GetWeekOfYear(dtPassed,CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-	 	return weekNumber;
+	 	return cultureInfo.Calendar.GetWeekOfYear(dtPassed,CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 	}
 	
 	
@@ -92,8 +91,7 @@ public class Utils {
 	public static string ColorToHex(Color32 color)
 	{
 		// Alpha is dropped; e.g. (255,128,0) gives "FF8000".
-		string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return hex;
+		return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 	
 	public static Color darkenColor(Color c,float factor,float alpha = -1)
